@@ -30,8 +30,9 @@ namespace BepInEx.Configuration
 
         public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, string description)
         {
-            if (!_entries.TryGetValue(section + "\n" + key, out object entry))
-                _entries[section + "\n" + key] = entry = new ConfigEntry<T> { Value = defaultValue };
+            string id = section + "\n" + key;
+            if (!_entries.TryGetValue(id, out object entry))
+                _entries[id] = entry = new ConfigEntry<T> { Value = defaultValue };
             return (ConfigEntry<T>)entry;
         }
     }
